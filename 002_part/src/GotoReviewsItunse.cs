@@ -1,0 +1,12 @@
+using UnityEngine;
+using System.Runtime.InteropServices;
+
+public class GotoReviewsItunse {
+    [DllImport("__Internal")]
+    private static extern void _GoToReviewsItunse();
+    public static void GoToReviewsItunse()
+    {
+        if(Application.platform != RuntimePlatform.OSXEditor)
+            _GoToReviewsItunse();
+    }
+}
