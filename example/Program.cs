@@ -1,0 +1,65 @@
+// The example host: plays Unity's part for the game's scripts on the stand-ins. It loads the scene
+// named by its first argument (NMenu when none), then reads lines from standard input:
+//   tap NAME    the pointer goes down on that object (or GUI button caption) and up a frame later
+//   key CODE    a KeyCode goes down, then up
+//   wait SECS   runs the game for that many seconds
+//   show NAME   prints what would be drawn of that object
+// At the end of its input it runs one more second.
+using System;
+using System.Globalization;
+using UnityEngine;
+
+static class Program
+{
+	static void Main(string[] args)
+	{
+		Layouts.Register();
+		Host.Load(args.Length > 0 ? args[0] : "NMenu");
+		string line;
+		while ((line = Console.ReadLine()) != null) {
+			string[] parts = line.Trim().Split(new char[] { ' ' }, 2);
+			string arg = parts.Length > 1 ? parts[1].Trim() : "";
+			switch (parts[0]) {
+			case "tap":
+				Host.Tap(arg);
+				break;
+			case "key":
+				Host.Key((KeyCode)Enum.Parse(typeof(KeyCode), arg));
+				break;
+			case "wait":
+				Host.Run(float.Parse(arg, CultureInfo.InvariantCulture));
+				break;
+			case "show":
+				Console.WriteLine(Show(arg));
+				break;
+			}
+		}
+		Host.Run(1f);
+	}
+
+	// Active, position, rotation, renderer, and the sprite (its own or its first child's) with colour.
+	static string Show(string name)
+	{
+		GameObject go = Host.Find(name);
+		if (go == null) {
+			return name + ": not in the scene";
+		}
+		Transform t = go.transform;
+		string text = string.Format(CultureInfo.InvariantCulture, "{0}: active {1}, position ({2:0.##}, {3:0.##}, {4:0.##}), rotation {5:0.#}",
+			name, go.activeInHierarchy, t.position.x, t.position.y, t.position.z, t.eulerAngles.z);
+		if (go.renderer != null) {
+			text += ", renderer " + (go.renderer.enabled ? "on" : "off");
+			if (go.renderer.material.mainTexture != null) {
+				text += ", texture " + go.renderer.material.mainTexture.width + "x" + go.renderer.material.mainTexture.height;
+			}
+		}
+		tk2dSprite sprite = go.GetComponentInChildren<tk2dSprite>();
+		UISprite ui = go.GetComponentInChildren<UISprite>();
+		if (sprite != null) {
+			text += ", sprite " + sprite.GetCurrentSpriteDef().name + ", colour " + sprite.color;
+		} else if (ui != null) {
+			text += ", sprite " + ui.spriteName + (ui is UISlicedSprite ? ", colour " + ((UISlicedSprite)ui).color : "");
+		}
+		return text;
+	}
+}
