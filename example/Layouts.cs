@@ -4,7 +4,7 @@ using System;
 using System.Reflection;
 using UnityEngine;
 
-public static class Layouts
+public static partial class Layouts
 {
 	static readonly string[] flags = { "chn", "rus", "eng", "ger", "spn", "kor", "jpn", "frn", "itl" };
 	static readonly string[] languages = { "Eng", "Rus", "Chn", "Ger", "Spn", "Kor", "Jpn", "Frn", "Itl" };
@@ -12,6 +12,8 @@ public static class Layouts
 	public static void Register()
 	{
 		Host.Layout("NMenu", Menu);
+		Host.Layout("MainMenu", MainMenu);
+		Host.Layout("Level59", Level59);
 		Host.Layout(Level);
 	}
 
@@ -199,13 +201,29 @@ public static class Layouts
 		return button;
 	}
 
-	// The level: camera, Manager and what it finds, the sound objects, the HUD buttons, the polaroid
-	// frame with its button and camera, and a ball held by a balloon over a fish and the white cat.
+	// The shared level art and the Manager's effect prefab, set by LevelBase.
+	public static tk2dSpriteCollectionData Items;
+	public static GameObject EffectPrefab;
+
+	// A level: a ball held by a balloon over a fish and the white cat, and the platforms.
 	static void Level()
+	{
+		LevelBase();
+		GameObject ball = Ball(0, 5);
+		Baloon("Baloon", 0, 8, BaloonScript.type.regular, ball, ball.transform.Find("fixB")).LinkToBall = true;
+		BonusFish(0, 0);
+		WhiteCat(0, -5);
+		Platforms();
+	}
+
+	// What every level holds: camera, Manager and all it finds, the sound objects, background,
+	// Pause, Flash, the pointer's PickScript, the HUD buttons, the polaroid frame with its button
+	// and camera.
+	public static ManagerScript LevelBase()
 	{
 		MainCamera(10f);
 		Sounds("Music");
-		tk2dSpriteCollectionData items = new tk2dSpriteCollectionData(
+		Items = new tk2dSpriteCollectionData(
 			"wallpaper", "brickspainted", "cardboard", "7201280back", "but-sound", "but-sound2", "ball", "fish", "cat",
 			"BaloonBlue", "BaloonRed", "BaloonYellow", "BaloonGreen", "BaloonWhite", "steel_balloon", "magic", "baloon_3",
 			"baloonsBG", "baloonsBY", "baloonsGR", "baloonsRW", "baloonsWB", "baloonsWY", "baloonsYR");
@@ -213,17 +231,17 @@ public static class Layouts
 		GameObject background = Make("Background", 0, 0, null);
 		background.tag = "Background";
 		background.transform.position = new Vector3(0, 0, 500);
-		Sprite(Make("Sprite", 0, 0, background.transform), items, "wallpaper");
+		Sprite(Make("Sprite", 0, 0, background.transform), Items, "wallpaper");
 		Make("Pause", 0, 0, null).AddComponent<MeshRenderer>().enabled = false;
 		Make("Flash", 0, 0, null);
 		Make("Controller", 0, 0, null).AddComponent<PickScript>();
-		GameObject effect = Make("Effect", 0, 0, null);
-		effect.SetActive(false);
+		EffectPrefab = Make("Effect", 0, 0, null);
+		EffectPrefab.SetActive(false);
 
 		GameObject managerObject = Make("Manager", 0, 0, null);
 		ManagerScript manager = managerObject.AddComponent<ManagerScript>();
-		manager.SpriteCollectionItems = items;
-		manager.Effect = effect;
+		manager.SpriteCollectionItems = Items;
+		manager.Effect = EffectPrefab;
 		manager.FotoSfx = Clip("Foto", 1f);
 		manager.Fish1 = Fish("Fish1", -1);
 		manager.Fish2 = Fish("Fish2", 0);
@@ -232,7 +250,7 @@ public static class Layouts
 		manager.ButtonPause = HudButton("ButtonPause", "Pause", -2, null);
 		manager.ButtonRestart = HudButton("ButtonRestart", "Restart", 2, null);
 		manager.ButtonSound = HudButton("ButtonSound", "Sound", 4, null);
-		Sprite(manager.ButtonSound, items, "but-sound");
+		Sprite(manager.ButtonSound, Items, "but-sound");
 
 		GameObject frame = Make("PolaroidFrame", 0, -20, null);
 		frame.transform.position = new Vector3(0, -20, -300);
@@ -242,8 +260,14 @@ public static class Layouts
 		manager.Polaroid.AddComponent<MeshRenderer>().enabled = false;
 		HudButton("ButtonNext", "Next", 0, frame.transform).transform.localPosition = new Vector3(0, -4, 0);
 		manager.PolaroidCamera = Make("PolaroidCamera", 0, 0, null).AddComponent<Camera>();
+		return manager;
+	}
 
-		GameObject ball = Make("Ball", 0, 5, null);
+	// The ball (tag ball), held still until its balloon lets it go; children: its sprite, the
+	// Sphere, and fixB where a balloon's rope ends.
+	public static GameObject Ball(float x, float y)
+	{
+		GameObject ball = Make("Ball", x, y, null);
 		ball.tag = "ball";
 		Rigidbody body = ball.AddComponent<Rigidbody>();
 		body.constraints = RigidbodyConstraints.FreezeAll;
@@ -251,22 +275,30 @@ public static class Layouts
 		BallScript ballScript = ball.AddComponent<BallScript>();
 		ballScript.PopSound = new AudioClip[] { Clip("Pop", 0.5f) };
 		ballScript.BatutPop = Clip("BatutPop", 0.5f);
-		Sprite(Make("Sprite", 0, 0, ball.transform), items, "ball");
+		Sprite(Make("Sprite", 0, 0, ball.transform), Items, "ball");
 		Make("Sphere", 0, 0, ball.transform).AddComponent<MeshRenderer>();
-		Transform fixBottom = Make("fixB", 0, 0.5f, ball.transform).transform;
-		Baloon("Baloon", 0, 8, BaloonScript.type.regular, items, effect, ball, fixBottom).LinkToBall = true;
+		Make("fixB", 0, 0.5f, ball.transform);
+		return ball;
+	}
 
-		GameObject fish = Make("BonusFish", 0, 0, null);
+	public static GameObject BonusFish(float x, float y)
+	{
+		GameObject fish = Make("BonusFish", x, y, null);
 		fish.tag = "Fish";
 		Box(fish, 1, 1, true);
-		Sprite(fish, items, "fish");
-		fish.AddComponent<BonusFish>().Effect = effect;
+		Sprite(fish, Items, "fish");
+		fish.AddComponent<BonusFish>().Effect = EffectPrefab;
+		return fish;
+	}
 
-		GameObject cat = Make("CatBlanco", 0, -5, null);
+	public static GameObject WhiteCat(float x, float y)
+	{
+		GameObject cat = Make("CatBlanco", x, y, null);
 		cat.tag = "CatBlanco";
 		Box(cat, 2, 2, true);
-		Sprite(cat, items, "cat");
+		Sprite(cat, Items, "cat");
 		cat.AddComponent<CatAnimControlScript>();
+		return cat;
 	}
 
 	static GameObject Fish(string name, float x)
@@ -289,7 +321,7 @@ public static class Layouts
 
 	// A balloon (tag Baloon) on its rope to fixBottom: a touch sphere, the rope's line, and its
 	// animated sprite with the rope's top point; the pop clip runs once.
-	public static BaloonScript Baloon(string name, float x, float y, BaloonScript.type type, tk2dSpriteCollectionData items, GameObject effect, GameObject platform, Transform fixBottom)
+	public static BaloonScript Baloon(string name, float x, float y, BaloonScript.type type, GameObject platform, Transform fixBottom)
 	{
 		GameObject go = Make(name, x, y, null);
 		go.tag = "Baloon";
@@ -299,7 +331,7 @@ public static class Layouts
 		body.isKinematic = true;
 		GameObject sprite = Make("Sprite", 0, 0, go.transform);
 		tk2dAnimatedSprite animated = sprite.AddComponent<tk2dAnimatedSprite>();
-		animated.Collection = items;
+		animated.Collection = Items;
 		animated.SetSprite("BaloonRed");
 		animated.clips = new tk2dSpriteAnimationClip[] {
 			new tk2dSpriteAnimationClip { name = "pop", frames = new tk2dSpriteAnimationFrame[6], fps = 30, wrapMode = tk2dSpriteAnimationClip.WrapMode.Once },
@@ -310,7 +342,7 @@ public static class Layouts
 		baloon.baloonType = type;
 		baloon.platform = platform;
 		baloon.FixBottom = fixBottom;
-		baloon.baloonBlow = effect;
+		baloon.baloonBlow = EffectPrefab;
 		baloon.BlowSfx = Clip("Blow", 0.5f);
 		return baloon;
 	}

@@ -1,0 +1,42 @@
+// Starts the example's scenes from a fresh run and reads what the game logged.
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+static class Play
+{
+	static Play()
+	{
+		Layouts.Register();
+		Host.Echo = false;
+	}
+
+	// A new run: no saved preferences, the statics as the game starts them, then the scene.
+	public static void Fresh(string scene)
+	{
+		PlayerPrefs.DeleteAll();
+		Globals.LevelsState.Clear();
+		Globals.GotoLevels = false;
+		Globals.AlreadyStarted = false;
+		Globals.Pause = false;
+		Globals.FreeMode = false;
+		Globals.CurrentLanguage = Globals.Language.eng;
+		Application.systemLanguage = SystemLanguage.English;
+		Time.timeScale = 1f;
+		Scene(scene);
+	}
+
+	// Loads the scene and runs it a moment, so that every Start has run.
+	public static void Scene(string scene)
+	{
+		Host.Output.Clear();
+		Host.Load(scene);
+		Host.Run(0.1f);
+	}
+
+	public static bool Logged(string text)
+	{
+		return Host.Output.Exists(line => line.Contains(text));
+	}
+}
