@@ -260,6 +260,7 @@ public static partial class Layouts
 		manager.Polaroid.AddComponent<MeshRenderer>().enabled = false;
 		HudButton("ButtonNext", "Next", 0, frame.transform).transform.localPosition = new Vector3(0, -4, 0);
 		manager.PolaroidCamera = Make("PolaroidCamera", 0, 0, null).AddComponent<Camera>();
+		LevelHelpers();
 		return manager;
 	}
 
