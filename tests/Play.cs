@@ -15,6 +15,12 @@ static class Play
 	// A new run: no saved preferences, the statics as the game starts them, then the scene.
 	public static void Fresh(string scene)
 	{
+		Reset();
+		Scene(scene);
+	}
+
+	public static void Reset()
+	{
 		PlayerPrefs.DeleteAll();
 		Globals.LevelsState.Clear();
 		Globals.GotoLevels = false;
@@ -24,7 +30,6 @@ static class Play
 		Globals.CurrentLanguage = Globals.Language.eng;
 		Application.systemLanguage = SystemLanguage.English;
 		Time.timeScale = 1f;
-		Scene(scene);
 	}
 
 	// Loads the scene and runs it a moment, so that every Start has run.
@@ -33,6 +38,13 @@ static class Play
 		Host.Output.Clear();
 		Host.Load(scene);
 		Host.Run(0.1f);
+	}
+
+	public static string Sprite(string name)
+	{
+		GameObject go = Host.Find(name);
+		tk2dSprite sprite = go.GetComponentInChildren<tk2dSprite>();
+		return sprite != null ? sprite.GetCurrentSpriteDef().name : go.GetComponentInChildren<UISprite>().spriteName;
 	}
 
 	public static bool Logged(string text)

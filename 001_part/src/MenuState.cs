@@ -187,10 +187,11 @@ public class MenuState : MonoBehaviour
 
 		Debug.Log ("Language:  " + Application.systemLanguage);
 
-		// Writes "eng" only when no language is stored. The switch below then always picks the
-		// language from the system setting, and Language stores that choice over this value.
-		if (!PlayerPrefs.HasKey ("Language")) {
-			PlayerPrefs.SetString ("Language", "eng");
+		// A stored choice is used as it is. Only when none is stored does the switch below pick the
+		// language from the system setting, and Language stores that choice.
+		if (PlayerPrefs.HasKey ("Language")) {
+			Language (PlayerPrefs.GetString ("Language"));
+			return;
 		}
 
 		switch (Application.systemLanguage) {

@@ -222,12 +222,12 @@ namespace UnityEngine
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 
-		// A path such as "Page1/ButtonLevel01" names a root object and then its descendants.
+		// A path such as "Page1/ButtonLevel01" names an object and then its descendants.
 		public static GameObject Find(string name)
 		{
 			string[] path = name.Split(new char[] { '/' }, 2);
 			foreach (GameObject go in Scene.Active()) {
-				if (go.name == path[0] && (path.Length == 1 || go.transform.parent == null)) {
+				if (go.name == path[0]) {
 					if (path.Length == 1) {
 						return go;
 					}
