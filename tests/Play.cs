@@ -40,6 +40,15 @@ static class Play
 		Host.Run(0.1f);
 	}
 
+	// A level entered from a fresh menu, which reads the saved progress; PickScript's start delay
+	// has run.
+	public static void Level(string scene)
+	{
+		Fresh("NMenu");
+		Scene(scene);
+		Host.Run(1.2f);
+	}
+
 	public static string Sprite(string name)
 	{
 		GameObject go = Host.Find(name);
