@@ -5,5 +5,7 @@ public static partial class Layouts
 {
 	static void MainMenu()
 	{
+		MainCamera(10f);
+		Make("Menu", 0, 0, null).AddComponent<Menu>();
 	}
 }

@@ -1,9 +1,10 @@
 // The example host: plays Unity's part for the game's scripts on the stand-ins. It loads the scene
-// named by its first argument (NMenu when none), then reads lines from standard input:
+// named by its first argument (NMenu when none), runs its first frame (so its GUI is drawn), then reads
+// lines from standard input:
 //   tap NAME    the pointer goes down on that object (or GUI button caption) and up a frame later
 //   key CODE    a KeyCode goes down, then up
 //   wait SECS   runs the game for that many seconds
-//   show NAME   prints what would be drawn of that object
+//   show NAME   prints what would be drawn of that object (or, with none of that name, the GUI's buttons)
 // At the end of its input it runs one more second.
 using System;
 using System.Globalization;
@@ -15,6 +16,7 @@ static class Program
 	{
 		Layouts.Register();
 		Host.Load(args.Length > 0 ? args[0] : "NMenu");
+		Host.Frame();
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			string[] parts = line.Trim().Split(new char[] { ' ' }, 2);
@@ -42,7 +44,7 @@ static class Program
 	{
 		GameObject go = Host.Find(name);
 		if (go == null) {
-			return name + ": not in the scene";
+			return name + ": not in the scene" + (Host.Captions().Count > 0 ? "; GUI buttons: " + string.Join(", ", Host.Captions()) : "");
 		}
 		Transform t = go.transform;
 		string text = string.Format(CultureInfo.InvariantCulture, "{0}: active {1}, position ({2:0.##}, {3:0.##}, {4:0.##}), rotation {5:0.#}",
