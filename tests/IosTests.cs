@@ -1,0 +1,11 @@
+// Job 27 of shared/JOBS.md: the store's review page asked through the iOS stand-in (stubs/ios).
+using Xunit;
+
+public class IosTests
+{
+	[Fact]
+	public void GoToReviewsReachesTheNativeSide()
+	{
+		Assert.Null(Record.Exception(GotoReviewsItunse.GoToReviewsItunse));
+	}
+}
