@@ -37,7 +37,8 @@ static class Program
 		Host.Run(1f);
 	}
 
-	// Active, position, rotation, renderer, and the sprite (its own or its first child's) with colour.
+	// Active, position, rotation, renderer, the sprite (its own or its first child's) with colour and
+	// scale or type, a camera's rect and size, an audio source's clip and volume, a text mesh's text.
 	static string Show(string name)
 	{
 		GameObject go = Host.Find(name);
@@ -56,9 +57,19 @@ static class Program
 		tk2dSprite sprite = go.GetComponentInChildren<tk2dSprite>();
 		UISprite ui = go.GetComponentInChildren<UISprite>();
 		if (sprite != null) {
-			text += ", sprite " + sprite.GetCurrentSpriteDef().name + ", colour " + sprite.color;
+			text += ", sprite " + sprite.GetCurrentSpriteDef().name + ", colour " + sprite.color + string.Format(CultureInfo.InvariantCulture, ", scale ({0:0.###}, {1:0.###})", sprite.scale.x, sprite.scale.y);
 		} else if (ui != null) {
-			text += ", sprite " + ui.spriteName + (ui is UISlicedSprite ? ", colour " + ((UISlicedSprite)ui).color : "");
+			text += ", sprite " + ui.spriteName + " " + ui.type + (ui is UISlicedSprite ? ", colour " + ((UISlicedSprite)ui).color : "");
+		}
+		if (go.camera != null) {
+			Rect r = go.camera.rect;
+			text += string.Format(CultureInfo.InvariantCulture, ", camera rect ({0:0.###}, {1:0.###}, {2:0.###}, {3:0.###}) size {4:0.###}", r.x, r.y, r.width, r.height, go.camera.orthographicSize);
+		}
+		if (go.audio != null) {
+			text += string.Format(CultureInfo.InvariantCulture, ", audio {0} {1} at volume {2:0.##}", go.audio.clip == null ? "(none)" : go.audio.clip.name, go.audio.isPlaying ? "playing" : "silent", go.audio.volume);
+		}
+		if (go.GetComponent<tk2dTextMesh>() != null) {
+			text += ", text \"" + go.GetComponent<tk2dTextMesh>().committed + "\"";
 		}
 		return text;
 	}

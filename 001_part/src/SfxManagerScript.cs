@@ -46,7 +46,7 @@ public class SfxManagerScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Ignores a null unit. The stored Volume is not used; every unit plays at full volume.
+    /// Ignores a null unit.
     /// </summary>
     public void PlayShot(AudioUnit clip)
     {
@@ -54,7 +54,7 @@ public class SfxManagerScript : MonoBehaviour
         {
             return;
         }
-        _audioSource.PlayOneShot(clip.Clip, 1f);
+        _audioSource.PlayOneShot(clip.Clip, clip.Volume);
     }
 
     public void PlayShot(AudioClip clip, float volume)
