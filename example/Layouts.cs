@@ -226,7 +226,7 @@ public static partial class Layouts
 		Items = new tk2dSpriteCollectionData(
 			"wallpaper", "brickspainted", "cardboard", "7201280back", "but-sound", "but-sound2", "ball", "fish", "cat",
 			"BaloonBlue", "BaloonRed", "BaloonYellow", "BaloonGreen", "BaloonWhite", "steel_balloon", "magic", "baloon_3",
-			"baloonsBG", "baloonsBY", "baloonsGR", "baloonsRW", "baloonsWB", "baloonsWY", "baloonsYR");
+			"baloonsBG", "baloonsBY", "baloonsGR", "baloonsRW", "baloonsWB", "baloonsWY", "baloonsYR", "portal", "batut", "badcat", "fan", "spear");
 
 		GameObject background = Make("Background", 0, 0, null);
 		background.tag = "Background";

@@ -104,24 +104,23 @@ public class PortalScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets a fresh velocity along the exit side, replacing any previous motion. The value used is
-    /// ExitAcceleration itself, so the power argument does not change the speed.
+    /// Sets a fresh velocity of the given power along the exit side, replacing any previous motion.
     /// </summary>
     private void ExitInertion(Rigidbody body, float power, PortalScript.GateSide side)
     {
         switch(side)
         {
             case GateSide.Up:
-                body.velocity = Vector3.up * ExitAcceleration;
+                body.velocity = Vector3.up * power;
                 break;
             case GateSide.Down:
-                 body.velocity = Vector3.down * ExitAcceleration;
+                 body.velocity = Vector3.down * power;
                 break;
             case GateSide.Left:
-                 body.velocity = Vector3.left * ExitAcceleration;
+                 body.velocity = Vector3.left * power;
                 break;
             case GateSide.Right:
-                 body.velocity = Vector3.right * ExitAcceleration;
+                 body.velocity = Vector3.right * power;
                 break;
         }
     }

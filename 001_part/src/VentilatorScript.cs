@@ -84,4 +84,14 @@ public class VentilatorScript : MonoBehaviour {
             _sfxManager.PlayShot("VentRoom");
         }
     }
+
+    private void WindRight(Rigidbody body)
+    {
+        body.AddForce(Vector3.right * Power);
+    }
+
+    private void WindLeft(Rigidbody body)
+    {
+        body.AddForce(Vector3.left * Power);
+    }
 }
