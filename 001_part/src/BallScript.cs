@@ -174,10 +174,6 @@ public class BallScript : MonoBehaviour {
 	{
 		Debug.Log("free ball");
 
-		// Each assignment replaces the previous one, so only FreezePositionZ stays in effect.
-		rigidbody.constraints = RigidbodyConstraints.None;
-		rigidbody.constraints = RigidbodyConstraints.FreezeRotationX;
-		rigidbody.constraints = RigidbodyConstraints.FreezeRotationY;
-		rigidbody.constraints = RigidbodyConstraints.FreezePositionZ;
+		rigidbody.constraints = RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationY | RigidbodyConstraints.FreezePositionZ;
 	}
 }

@@ -97,9 +97,8 @@ public class BaloonScript : MonoBehaviour {
 		{
 			case type.regular:
 
-				// The upper bound is exclusive, so the result is 1 to 4: green is never picked and
-				// red is twice as likely.
-				int _num = Random.Range(1, 5);
+				// Red is twice as likely (cases 2 and 4).
+				int _num = Random.Range(1, 6);
 
 				switch( _num )
 				{
@@ -338,8 +337,7 @@ public class BaloonScript : MonoBehaviour {
 					_sfxManager.PlayShot("Baloon");
 				}
 
-				// Range(1, 2) always gives 1, so only the first colour of each pair is used.
-				int col = Random.Range(1, 2);
+				int col = Random.Range(1, 3);
 
 				switch( Globals.GetSpriteName(_sprite)) 
 				{
