@@ -181,7 +181,6 @@ namespace UnityEngine
 
 		public GameObject gameObject { get { return collider.gameObject; } }
 		public Transform transform { get { return collider.transform; } }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 	}
 
 	public static class Physics
@@ -278,8 +277,6 @@ namespace UnityEngine
 				if (d >= 0 && d <= best) {
 					best = d;
 					hit.collider = c;
-					hit.distance = d;
-					hit.point = ray.origin + ray.direction * d;
 				}
 			}
 			return hit.collider != null;

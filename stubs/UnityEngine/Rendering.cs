@@ -116,16 +116,13 @@ namespace UnityEngine
 
 	public class Animation : Behaviour
 	{
-		public string playing;
-
 		public bool Play()
 		{
-			return Play("default");
+			return true;
 		}
 
 		public bool Play(string animation)
 		{
-			playing = animation;
 			return true;
 		}
 	}
@@ -153,8 +150,6 @@ namespace UnityEngine
 
 	public class Texture2D : Texture
 	{
-		public bool applied;
-
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			this.width = width;
@@ -171,7 +166,6 @@ namespace UnityEngine
 
 		public void Apply()
 		{
-			applied = true;
 		}
 	}
 }
