@@ -41,6 +41,16 @@ public static partial class Layouts
 		return box;
 	}
 
+	// A box of that size (a trigger or not) with its sprite, if any.
+	public static GameObject Thing(string name, float x, float y, float w, float h, bool trigger, string sprite)
+	{
+		GameObject go = Make(name, x, y, null);
+		Box(go, w, h, trigger);
+		if (sprite != null) {
+			Sprite(go, Items, sprite);
+		}
+		return go;
+	}
 	public static T Button<T>(GameObject go, string message, string val, GameObject target) where T : Component, new()
 	{
 		T button = go.AddComponent<T>();
@@ -284,20 +294,16 @@ public static partial class Layouts
 
 	public static GameObject BonusFish(float x, float y)
 	{
-		GameObject fish = Make("BonusFish", x, y, null);
+		GameObject fish = Thing("BonusFish", x, y, 1, 1, true, "fish");
 		fish.tag = "Fish";
-		Box(fish, 1, 1, true);
-		Sprite(fish, Items, "fish");
 		fish.AddComponent<BonusFish>().Effect = EffectPrefab;
 		return fish;
 	}
 
 	public static GameObject WhiteCat(float x, float y)
 	{
-		GameObject cat = Make("CatBlanco", x, y, null);
+		GameObject cat = Thing("CatBlanco", x, y, 2, 2, true, "cat");
 		cat.tag = "CatBlanco";
-		Box(cat, 2, 2, true);
-		Sprite(cat, Items, "cat");
 		cat.AddComponent<CatAnimControlScript>();
 		return cat;
 	}

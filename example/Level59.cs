@@ -82,15 +82,4 @@ public static partial class Layouts
 		Make("portalPivot" + n, 0, 0, gate.transform);
 		Sprite(Make("Sprite", 0, 0, gate.transform), Items, "portal");
 	}
-
-	// A box of that size (a trigger or not) with its sprite, if any.
-	static GameObject Thing(string name, float x, float y, float w, float h, bool trigger, string sprite)
-	{
-		GameObject go = Make(name, x, y, null);
-		Box(go, w, h, trigger);
-		if (sprite != null) {
-			Sprite(go, Items, sprite);
-		}
-		return go;
-	}
 }

@@ -45,9 +45,8 @@ public static partial class Layouts
 	// A platform moves its kinematic body itself.
 	static GameObject Platform(string name, float x, float y)
 	{
-		GameObject platform = Make(name, x, y, null);
+		GameObject platform = Thing(name, x, y, 3, 0.3f, false, null);
 		platform.AddComponent<Rigidbody>().isKinematic = true;
-		Box(platform, 3, 0.3f, false);
 		return platform;
 	}
 
