@@ -12,7 +12,8 @@ static class Play
 		Host.Echo = false;
 	}
 
-	// A new run: no saved preferences, the statics as the game starts them, then the scene.
+	// A new run: no saved preferences (DeleteAll empties their file too), the statics as the game
+	// starts them, then the scene.
 	public static void Fresh(string scene)
 	{
 		Reset();

@@ -28,25 +28,54 @@ namespace UnityEngine
 		}
 	}
 
+	// Kept as on the device, from one start to the next: a plain text file named PlayerPrefs in the
+	// program's folder, a key a line as "name<TAB>int|string<TAB>value"; read at first use, written on
+	// each change.
 	public static class PlayerPrefs
 	{
-		static readonly Dictionary<string, object> prefs = new Dictionary<string, object>();
+		static readonly string file = Path.Combine(AppContext.BaseDirectory, "PlayerPrefs");
+		static Dictionary<string, object> prefs;
 
-		public static bool HasKey(string key) { return prefs.ContainsKey(key); }
-		public static void SetInt(string key, int value) { prefs[key] = value; }
-		public static void SetString(string key, string value) { prefs[key] = value; }
-		public static void DeleteAll() { prefs.Clear(); }
+		static Dictionary<string, object> Prefs
+		{
+			get {
+				if (prefs == null) {
+					prefs = new Dictionary<string, object>();
+					if (File.Exists(file)) {
+						foreach (string line in File.ReadAllLines(file)) {
+							string[] parts = line.Split(new char[] { '\t' }, 3);
+							prefs[parts[0]] = parts[1] == "int" ? (object)int.Parse(parts[2], CultureInfo.InvariantCulture) : parts[2];
+						}
+					}
+				}
+				return prefs;
+			}
+		}
+
+		static void Save()
+		{
+			List<string> lines = new List<string>();
+			foreach (KeyValuePair<string, object> pref in Prefs) {
+				lines.Add(pref.Key + "\t" + (pref.Value is int ? "int" : "string") + "\t" + Convert.ToString(pref.Value, CultureInfo.InvariantCulture));
+			}
+			File.WriteAllLines(file, lines);
+		}
+
+		public static bool HasKey(string key) { return Prefs.ContainsKey(key); }
+		public static void SetInt(string key, int value) { Prefs[key] = value; Save(); }
+		public static void SetString(string key, string value) { Prefs[key] = value; Save(); }
+		public static void DeleteAll() { Prefs.Clear(); Save(); }
 
 		public static int GetInt(string key)
 		{
 			object value;
-			return prefs.TryGetValue(key, out value) && value is int ? (int)value : 0;
+			return Prefs.TryGetValue(key, out value) && value is int ? (int)value : 0;
 		}
 
 		public static string GetString(string key)
 		{
 			object value;
-			return prefs.TryGetValue(key, out value) && value is string ? (string)value : "";
+			return Prefs.TryGetValue(key, out value) && value is string ? (string)value : "";
 		}
 	}
 
