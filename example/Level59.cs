@@ -1,7 +1,8 @@
 // Level59, which Next loads after Level4: the pieces that the ball must meet. The ball, let go by its
 // balloon, falls into the portal's gate A, leaves gate B to the right, bounces on the trampoline and
-// lands on the black cat. Aside: the fan (FanButton) with a platform in its wind, the spear
-// (SpearButton) and its target, and a TestPhysics probe that falls through a shelf and a tube.
+// lands on the black cat, unless the fan (FanButton), left on, blows it past both cats. Aside: a
+// platform in the fan's wind, the spear (SpearButton) and its target, and a TestPhysics probe that
+// falls through a shelf and a tube.
 using UnityEngine;
 
 public static partial class Layouts
@@ -45,7 +46,7 @@ public static partial class Layouts
 		tk2dAnimatedSprite blades = Make("Sprite", 0, 0, fan.transform).AddComponent<tk2dAnimatedSprite>();
 		blades.SetSprite(Items, "fan");
 		blades.clips = new tk2dSpriteAnimationClip[] { new tk2dSpriteAnimationClip { name = "spin" } };
-		fan.AddComponent<VentilatorScript>().Power = 10;
+		fan.AddComponent<VentilatorScript>().Power = 30;
 		Button<NewButtonScript>(Thing("FanButton", -5, -4, 1, 1, false, null), "OnOff", null, fan);
 
 		GameObject platform = Thing("Platform", -3.8f, -2.3f, 1.4f, 0.3f, false, "cardboard");

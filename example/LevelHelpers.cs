@@ -1,6 +1,6 @@
-// The level's layout helpers (job 23 of shared/JOBS.md) and the panel buttons of job 22, none with a
-// collider: the stretched background, a corner mark fading by AlphaAnimation, a viewport camera, the
-// screen size in text, a tiled strip, and the Back/Play buttons of a panel.
+// The level's layout helpers and a panel's buttons, none with a collider: the stretched background, a
+// corner mark fading by AlphaAnimation, a viewport camera, the screen size in text, a tiled strip, and
+// the Back/Play buttons of a panel.
 using UnityEngine;
 
 public static partial class Layouts

@@ -1,4 +1,4 @@
-// Jobs 22 to 24 of shared/JOBS.md: buttons, layout helpers and sound, in the example's scenes.
+// Buttons, layout helpers and sound, in the example's scenes.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -1,4 +1,4 @@
-// Job 27 of shared/JOBS.md: the store's review page asked through the iOS stand-in (stubs/ios).
+// The store's review page asked through the iOS stand-in (stubs/ios).
 using Xunit;
 
 public class IosTests

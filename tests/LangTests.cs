@@ -1,4 +1,4 @@
-// Job 25 of shared/JOBS.md (the localised OnGUI menu of MainMenu) and the rules of LangXmlConfig.
+// The localised OnGUI menu of MainMenu and the rules of LangXmlConfig.
 using System.IO;
 using System.Text;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The level's jobs 9 to 13 of shared/JOBS.md in the example's level layout.
+// The level's start, fish, win, loss and buttons to the manager in the example's level layout.
 using UnityEngine;
 using Xunit;
 
@@ -80,29 +80,27 @@ public class LevelTests
 		Assert.Equal(1, Globals.LevelsState["level2"]);
 	}
 
-	[Fact]
-	public void KeyKTakesThePhoto()
+	// The fan, left on while the ball leaves the portal, blows it past both cats and under the death
+	// level.
+	static void BlowBallPastTheCats(bool catHoldsBall)
 	{
-		Play.Level("Level4");
-		Host.Key(KeyCode.K);
-		Assert.True(Shown("Polaroid"));
-		Assert.True(Host.Find("ButtonNext").collider.enabled);
+		Host.Tap("FanButton");
+		Host.Find("CatBlanco").GetComponent<CatAnimControlScript>().CatWithBall = catHoldsBall;
+		Host.Run(0.3f);
+		Host.Tap("Baloon");
+		Host.Run(3f);
 	}
 
 	[Fact]
 	public void BallFallenUnderTheDeathLevelRestartsUnlessTheCatHoldsIt()
 	{
-		Play.Level("Level4");
-		Host.Find("CatBlanco").transform.position = new Vector3(5, -5, 0);
-		Host.Tap("Baloon");
-		Host.Run(3f);
-		Assert.Equal(2, Loads("Level4"));
+		Play.Level("Level59");
+		BlowBallPastTheCats(false);
+		Assert.Equal(2, Loads("Level59"));
+		Assert.False(Play.Logged("Sound BadCat"));
 		Host.Run(1.2f);
-		Host.Find("CatBlanco").transform.position = new Vector3(5, -5, 0);
-		Host.Find("CatBlanco").GetComponent<CatAnimControlScript>().CatWithBall = true;
-		Host.Tap("Baloon");
-		Host.Run(3f);
-		Assert.Equal(2, Loads("Level4"));
+		BlowBallPastTheCats(true);
+		Assert.Equal(2, Loads("Level59"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// The menu's jobs (1 to 8 of shared/JOBS.md) in the example's NMenu scene.
+// The menu's start, pages, episodes, level choice, volume, language, return and keys in the example's NMenu scene.
 using UnityEngine;
 using Xunit;
 
@@ -59,22 +59,27 @@ public class MenuTests
 		Assert.Equal(0, PlayerPrefs.GetInt("level0"));
 	}
 
+	// Where the menu has slid to after that button.
+	static float MenuXAfter(string button)
+	{
+		Tap(button);
+		Host.Run(3f);
+		return Host.Find("Menu").transform.localPosition.x;
+	}
+
 	[Fact]
 	public void PagesSlideTheMenuAndSwapCreditsAndOptions()
 	{
 		Play.Fresh("NMenu");
-		Tap("ButtonCredits");
-		Host.Run(3f);
+		Assert.InRange(MenuXAfter("ButtonEpisodes"), -410 * Scale, -400 * Scale);
+		Assert.InRange(MenuXAfter("ButtonBack"), -10f, 0f);
+		Assert.InRange(MenuXAfter("ButtonCredits"), -410 * Scale, -400 * Scale);
 		Assert.True(Host.Find("Credits").activeInHierarchy);
 		Assert.False(Host.Find("Options").activeInHierarchy);
-		Assert.InRange(Host.Find("Menu").transform.localPosition.x, -410 * Scale, -400 * Scale);
-		Tap("ButtonOptions");
+		Assert.InRange(MenuXAfter("ButtonBack"), -10f, 0f);
+		Assert.InRange(MenuXAfter("ButtonOptions"), -410 * Scale, -400 * Scale);
 		Assert.False(Host.Find("Credits").activeInHierarchy);
 		Assert.True(Host.Find("Options").activeInHierarchy);
-		Tap("ButtonBack");
-		Host.Run(3f);
-		Assert.InRange(Host.Find("Menu").transform.localPosition.x, -10f, 0f);
-		Tap("ButtonEpisodes");
 		Assert.True(Play.Logged("Sound Button"));
 	}
 

@@ -1,4 +1,4 @@
-// The level's pieces (jobs 17 to 21 and 26 of shared/JOBS.md) in the example's Level59 scene.
+// The level's pieces (portal, trampoline, black cat, fan, spear, TestPhysics) in the example's Level59 scene.
 using UnityEngine;
 using Xunit;
 
@@ -99,7 +99,7 @@ public class Level59Tests
 		Rigidbody probe = Host.Find("Probe").rigidbody;
 		Host.Find("Fan").SendMessage("WindLeft", probe);
 		Host.Run(0.05f);
-		Assert.Equal(-0.2f, probe.velocity.x, 3);
+		Assert.Equal(-0.6f, probe.velocity.x, 3);
 		Host.Find("CatBlanco").SendMessage("Ball");
 		Host.Run(1.1f);
 		Host.Tap("FanButton");
@@ -121,6 +121,7 @@ public class Level59Tests
 		Assert.True(stuck.y < -9);
 		Host.Run(5f);
 		Assert.True(spear.activeInHierarchy && spear.transform.position == stuck);
+		Assert.False(Play.Logged("Exception"));
 	}
 
 	[Fact]

@@ -1,4 +1,4 @@
-// Cutting, platforms and the rope (jobs 14 to 16 of shared/JOBS.md) in the example's level.
+// Cutting, platforms and the rope in the example's level.
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;

@@ -710,6 +710,7 @@ public class MenuState : MonoBehaviour
 	/// </summary>
 	private void GoToWindows ()
 	{
+		_currentState = MenuState.state.windows;
 		OpenWindows ();
 
 		LabelEpisode1.SetActive (true);

@@ -1,10 +1,10 @@
 // Stand-in for NGUI's sprites, written from what the game's scripts call: a sprite is its name and
-// colour, nothing is drawn. See shared/STANDIN.md.
+// colour, nothing is drawn.
 using UnityEngine;
 
 public class UISprite : MonoBehaviour
 {
-	public enum Type { Simple, Sliced, Tiled, Filled }
+	public enum Type { Simple, Sliced, Tiled }
 
 	public string spriteName;
 

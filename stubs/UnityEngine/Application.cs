@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's application services: scenes, saved preferences, resources, log, sound (not
-// played: a device), time, input, screen and the immediate-mode GUI. See shared/STANDIN.md.
+// played: a device), time, input, screen and the immediate-mode GUI.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop. Scene is the loaded scene's state; Host is the one class of the
 // stand-in's own (not a Unity name): it lets the host register layouts, load the first scene, feed
-// keys and taps, and run frames. See shared/STANDIN.md.
+// keys and taps, and run frames.
 using System;
 using System.Collections.Generic;
 

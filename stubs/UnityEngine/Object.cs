@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's UnityEngine (no engine is rebuilt here): objects, game objects, components,
-// messages and coroutines, written from what the game's scripts call. See shared/STANDIN.md.
+// messages and coroutines, written from what the game's scripts call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -309,9 +309,7 @@ namespace UnityEngine
 		public Renderer renderer { get { return go.renderer; } }
 		public Rigidbody rigidbody { get { return go.rigidbody; } }
 		public Camera camera { get { return go.camera; } }
-		public Animation animation { get { return go.animation; } }
 		public AudioSource audio { get { return go.audio; } }
-		public Collider collider { get { return go.collider; } }
 
 		public void SendMessage(string methodName) { go.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }

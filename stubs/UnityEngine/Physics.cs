@@ -1,6 +1,5 @@
 // Stand-in for Unity 4's physics, plainly: bodies fall and take forces, overlaps send trigger and
 // collision messages, rays find the nearest collider; there is no contact response.
-// See shared/STANDIN.md.
 using System;
 using System.Collections.Generic;
 

@@ -1,12 +1,11 @@
 // Stand-in for Unity 4's cameras, renderers, textures and animation: nothing is drawn (a renderer is
-// not rebuilt); what the scripts set is kept so that the host can show it. See shared/STANDIN.md.
+// not rebuilt); what the scripts set is kept so that the host can show it.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
 	public class Camera : Behaviour
 	{
-		public bool orthographic = true;
 		public float orthographicSize = 5f;
 		public Rect rect = new Rect(0, 0, 1, 1);
 		public int cullingMask = -1;

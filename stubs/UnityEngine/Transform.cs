@@ -1,5 +1,5 @@
 // Stand-in for Unity 4's Transform: a hierarchy whose world values follow the parent's position,
-// rotation and scale. See shared/STANDIN.md.
+// rotation and scale.
 using System.Collections;
 using System.Collections.Generic;
 

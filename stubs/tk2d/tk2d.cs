@@ -1,6 +1,5 @@
 // Stand-in for 2D Toolkit (tk2d): sprite collections, sprites, animated sprites, animators and text
 // meshes, written from what the game's scripts call. Art is blank: a sprite is its definition's name.
-// See shared/STANDIN.md.
 using System;
 using UnityEngine;
 
