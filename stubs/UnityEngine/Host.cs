@@ -53,19 +53,7 @@ namespace UnityEngine
 		// Finds an object by name or path, inactive ones too.
 		public static GameObject Find(string name)
 		{
-			string[] path = name.Split(new char[] { '/' }, 2);
-			foreach (GameObject go in Scene.objects) {
-				if (go.name == path[0]) {
-					if (path.Length == 1) {
-						return go;
-					}
-					Transform t = go.transform.Find(path[1]);
-					if (t != null) {
-						return t.gameObject;
-					}
-				}
-			}
-			return null;
+			return GameObject.Find(name, true);
 		}
 
 		public static void Key(KeyCode key)

@@ -225,14 +225,19 @@ namespace UnityEngine
 		// A path such as "Page1/ButtonLevel01" names an object and then its descendants.
 		public static GameObject Find(string name)
 		{
+			return Find(name, false);
+		}
+
+		internal static GameObject Find(string name, bool inactiveToo)
+		{
 			string[] path = name.Split(new char[] { '/' }, 2);
-			foreach (GameObject go in Scene.Active()) {
-				if (go.name == path[0]) {
+			foreach (GameObject go in Scene.objects) {
+				if (go.name == path[0] && (inactiveToo || go.activeInHierarchy)) {
 					if (path.Length == 1) {
 						return go;
 					}
 					Transform t = go.transform.Find(path[1]);
-					if (t != null && t.gameObject.activeInHierarchy) {
+					if (t != null && (inactiveToo || t.gameObject.activeInHierarchy)) {
 						return t.gameObject;
 					}
 				}
