@@ -93,17 +93,20 @@ public class tk2dSpriteClipPlayer
 		_time = clip == null ? 0f : frame / clip.fps;
 	}
 
-	// True in the frame in which a clip played once has run all its frames.
-	public bool Advance()
+	// In the frame in which a clip played once has run all its frames: that clip, which then stops;
+	// else null.
+	public tk2dSpriteAnimationClip Advance()
 	{
 		if (clip == null) {
-			return false;
+			return null;
 		}
 		_time += Time.deltaTime;
-		if (clip.wrapMode == tk2dSpriteAnimationClip.WrapMode.Once && _time >= clip.Duration) {
-			return true;
+		if (clip.wrapMode != tk2dSpriteAnimationClip.WrapMode.Once || _time < clip.Duration) {
+			return null;
 		}
-		return false;
+		tk2dSpriteAnimationClip done = clip;
+		clip = null;
+		return done;
 	}
 }
 
@@ -140,12 +143,9 @@ public class tk2dAnimatedSprite : tk2dSprite
 
 	void Update()
 	{
-		tk2dSpriteAnimationClip clip = player.clip;
-		if (player.Advance()) {
-			player.clip = null;
-			if (animationCompleteDelegate != null) {
-				animationCompleteDelegate(this, Array.IndexOf(clips, clip));
-			}
+		tk2dSpriteAnimationClip done = player.Advance();
+		if (done != null && animationCompleteDelegate != null) {
+			animationCompleteDelegate(this, Array.IndexOf(clips, done));
 		}
 	}
 }
@@ -179,12 +179,9 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	void Update()
 	{
-		tk2dSpriteAnimationClip clip = player.clip;
-		if (player.Advance()) {
-			player.clip = null;
-			if (AnimationCompleted != null) {
-				AnimationCompleted(this, clip);
-			}
+		tk2dSpriteAnimationClip done = player.Advance();
+		if (done != null && AnimationCompleted != null) {
+			AnimationCompleted(this, done);
 		}
 	}
 }
