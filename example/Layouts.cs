@@ -51,6 +51,7 @@ public static partial class Layouts
 		}
 		return go;
 	}
+
 	public static T Button<T>(GameObject go, string message, string val, GameObject target) where T : Component, new()
 	{
 		T button = go.AddComponent<T>();
@@ -133,20 +134,11 @@ public static partial class Layouts
 		menu.CreditsObjects = new GameObject[] { credits };
 		menu.OptionsObjects = new GameObject[] { options };
 		for (int i = 1; i <= 5; i++) {
-			GameObject music = Make("Options_" + (i + 3), i * 60, 100, options.transform);
-			Sprite(music, collection, "BonusFishS");
-			Box(music, 50, 50, false);
-			Button<ButtonScript>(music, "Music", i.ToString(), menuObject);
-			GameObject sound = Make("Options_" + (i + 8), i * 60, 0, options.transform);
-			Sprite(sound, collection, "BonusFishS");
-			Box(sound, 50, 50, false);
-			Button<ButtonScript>(sound, "Sfx", i.ToString(), menuObject);
+			OptionButton("Options_" + (i + 3), i * 60, 100, "BonusFishS", "Music", i.ToString(), collection, menuObject);
+			OptionButton("Options_" + (i + 8), i * 60, 0, "BonusFishS", "Sfx", i.ToString(), collection, menuObject);
 		}
 		for (int i = 0; i < flags.Length; i++) {
-			GameObject flag = Make("Flag_" + flags[i], i * 60, -100, options.transform);
-			Sprite(flag, collection, "Flag_" + flags[i]);
-			Box(flag, 50, 50, false);
-			Button<ButtonScript>(flag, "Language", flags[i], menuObject);
+			OptionButton("Flag_" + flags[i], i * 60, -100, "Flag_" + flags[i], "Language", flags[i], collection, menuObject);
 		}
 		menu.FlagSelector = Make("FlagSelector", 0, -100, options.transform);
 		Sprite(menu.FlagSelector, collection, "Selector");
@@ -183,6 +175,15 @@ public static partial class Layouts
 			names.Add("Flag_" + f);
 		}
 		return names.ToArray();
+	}
+
+	// A volume indicator or a language flag on the options page: its sprite, a button to the menu.
+	static void OptionButton(string name, float x, float y, string sprite, string message, string val, tk2dSpriteCollectionData collection, GameObject menu)
+	{
+		GameObject button = Make(name, x, y, menu.transform.Find("Options"));
+		Sprite(button, collection, sprite);
+		Box(button, 50, 50, false);
+		Button<ButtonScript>(button, message, val, menu);
 	}
 
 	static tk2dSpriteAnimator Window(GameObject windows, int n, tk2dSpriteCollectionData collection, GameObject menu)

@@ -1,7 +1,7 @@
-// The level's platforms, balloons and rope: on the left a
-// PlatformUniScript platform carrying a fish, under it a Platform2Script platform whose right balloon
-// is on a RopeScript rope (Seg0 at the top to Seg3 at the bottom); on the right a Platform3Script
-// platform. Offset is scaled to this level's units, so a platform settles about a unit per balloon.
+// The level's platforms, balloons and rope: on the left a PlatformUniScript platform carrying a fish,
+// under it a Platform2Script platform whose right balloon is on a RopeScript rope (Seg0 at the top to
+// Seg3 at the bottom); on the right a Platform3Script platform. Offset is scaled to this level's units,
+// so a platform settles about a unit per balloon.
 using UnityEngine;
 
 public static partial class Layouts
