@@ -4,11 +4,6 @@ using Xunit;
 
 public class LevelTests
 {
-	static int Loads(string scene)
-	{
-		return Host.Output.FindAll(line => line == "Loaded scene " + scene).Count;
-	}
-
 	static bool Shown(string name)
 	{
 		return Host.Find(name).renderer.enabled;
@@ -96,11 +91,11 @@ public class LevelTests
 	{
 		Play.Level("Level59");
 		BlowBallPastTheCats(false);
-		Assert.Equal(2, Loads("Level59"));
+		Assert.Equal(2, Play.Loads("Level59"));
 		Assert.False(Play.Logged("Sound BadCat"));
 		Host.Run(1.2f);
 		BlowBallPastTheCats(true);
-		Assert.Equal(2, Loads("Level59"));
+		Assert.Equal(2, Play.Loads("Level59"));
 	}
 
 	[Fact]
@@ -122,7 +117,7 @@ public class LevelTests
 		Assert.Equal(1, PlayerPrefs.GetInt("LevelSound"));
 		Host.Tap("ButtonPause");
 		Host.Tap("ButtonRestart");
-		Assert.Equal(2, Loads("Level4"));
+		Assert.Equal(2, Play.Loads("Level4"));
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(Globals.Pause);
 	}

@@ -74,7 +74,7 @@ public class Level59Tests
 		Host.Run(0.3f);
 		Assert.Equal(x, cat.transform.position.x);
 		Host.Run(1f);
-		Assert.Equal(2, Host.Output.FindAll(l => l == "Loaded scene Level59").Count);
+		Assert.Equal(2, Play.Loads("Level59"));
 	}
 
 	[Fact]

@@ -10,11 +10,6 @@ public class PlatformTests
 		return Host.Find(name).transform.position;
 	}
 
-	static string Sprite(string name)
-	{
-		return Host.Find(name).GetComponentInChildren<tk2dSprite>().GetCurrentSpriteDef().name;
-	}
-
 	static void Start()
 	{
 		Play.Fresh("Level4");
@@ -43,16 +38,16 @@ public class PlatformTests
 	{
 		Start();
 		Host.Tap("UniRight");
-		Assert.StartsWith("baloons", Sprite("UniRight"));
+		Assert.StartsWith("baloons", Play.Sprite("UniRight"));
 		Host.Tap("P3Centre");
 		Host.Tap("P3Right");
 		Assert.True(Play.Logged("free ball"));
-		Assert.StartsWith("Baloon", Sprite("UniRight"));
-		Assert.StartsWith("Baloon", Sprite("P3Left"));
+		Assert.StartsWith("Baloon", Play.Sprite("UniRight"));
+		Assert.StartsWith("Baloon", Play.Sprite("P3Left"));
 		Host.Run(0.5f);
 		Assert.Null(Host.Find("P3Right"));
 		Assert.Null(Host.Find("UniLeft"));
-		Assert.Equal("steel_balloon", Sprite("P3Centre"));
+		Assert.Equal("steel_balloon", Play.Sprite("P3Centre"));
 		Assert.NotNull(Host.Find("UniRight"));
 	}
 
@@ -63,11 +58,11 @@ public class PlatformTests
 		HashSet<string> seen = new HashSet<string>();
 		for (int i = 0; i < 16; i++) {
 			Start();
-			string tween = Sprite("P3Left");
+			string tween = Play.Sprite("P3Left");
 			Host.Tap("P3Left");
-			seen.Add(tween + Sprite("P3Left"));
+			seen.Add(tween + Play.Sprite("P3Left"));
 			foreach (string name in new string[] { "Baloon", "UniLeft", "UniCentre", "P2Left", "RopeBaloon" }) {
-				seen.Add(Sprite(name));
+				seen.Add(Play.Sprite(name));
 			}
 		}
 		Assert.Contains("BaloonGreen", seen);

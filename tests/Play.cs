@@ -57,6 +57,11 @@ static class Play
 		return sprite != null ? sprite.GetCurrentSpriteDef().name : go.GetComponentInChildren<UISprite>().spriteName;
 	}
 
+	public static int Loads(string scene)
+	{
+		return Host.Output.FindAll(line => line == "Loaded scene " + scene).Count;
+	}
+
 	public static bool Logged(string text)
 	{
 		return Host.Output.Exists(line => line.Contains(text));
