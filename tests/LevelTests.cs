@@ -60,7 +60,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void FinishAlwaysWritesTheStateAndNeverLowersTheNextLevel()
+	public void FinishNeverLowersTheBestStateNorTheNextLevel()
 	{
 		Play.Reset();
 		PlayerPrefs.SetInt("level0", 4);
@@ -68,7 +68,7 @@ public class LevelTests
 		Play.Scene("NMenu");
 		Play.Scene("Level4");
 		Host.Find("Manager").SendMessage("Finish");
-		Assert.Equal(1, PlayerPrefs.GetInt("level0"));
+		Assert.Equal(4, PlayerPrefs.GetInt("level0"));
 		Assert.Equal(3, Globals.LevelsState["level1"]);
 		Play.Scene("Level59");
 		Host.Find("Manager").SendMessage("Finish");

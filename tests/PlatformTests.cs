@@ -49,6 +49,13 @@ public class PlatformTests
 		Assert.Null(Host.Find("UniLeft"));
 		Assert.Equal("steel_balloon", Play.Sprite("P3Centre"));
 		Assert.NotNull(Host.Find("UniRight"));
+		// Two black balloons in reach of each other pop each other once.
+		Start();
+		Host.Find("UniLeft").GetComponent<BaloonScript>().baloonType = BaloonScript.type.black;
+		Host.Tap("P3Right");
+		Host.Run(0.5f);
+		Assert.Null(Host.Find("UniLeft"));
+		Assert.Null(Host.Find("P3Right"));
 	}
 
 	// Regular balloons may be green; a tween one may turn to the second colour of its pair.
@@ -130,5 +137,11 @@ public class PlatformTests
 		Assert.False(lower.enabled);
 		Assert.Null(Host.Find("Rope/Seg3"));
 		Assert.NotNull(Host.Find("RopeBaloon"));
+		// Cut after its balloon has popped, the rope still splits and its loose end rises.
+		Start();
+		Host.Tap("RopeBaloon");
+		Host.Run(0.5f);
+		Host.Tap("Seg1");
+		Assert.NotNull(Host.Find("Rope/Seg3").GetComponent<BaloonGravity>());
 	}
 }

@@ -442,7 +442,13 @@ public class BaloonScript : MonoBehaviour {
 			case type.black:
 
 				// Pops every other balloon within 250 units, which can chain through other black
-				// balloons.
+				// balloons; Free marks each black balloon first, so it acts once.
+				if( _changeBoost )
+				{
+					break;
+				}
+				Free();
+
 				foreach( GameObject obg in GameObject.FindGameObjectsWithTag("Baloon") )
 				{
 					if( obg != gameObject )
@@ -457,7 +463,6 @@ public class BaloonScript : MonoBehaviour {
 				}
 
 				platform.SendMessage("ChangeBoost",  0.15f, SendMessageOptions.DontRequireReceiver );
-				Free();
 				
 				Destroy( gameObject );
 				break;

@@ -80,8 +80,10 @@ public class LangXmlConfig
                     labelElemNode = reader.GetAttribute("name").ToLower();
                     translatedTable = new Hashtable();
                     // Stops at the first node not named translate, such as the closing label tag.
-                    // A label without translations is stored with an empty table.
-                    while (reader.Read() && ("translate").Equals(reader.Name, StringComparison.OrdinalIgnoreCase))
+                    // A label without translations is stored with an empty table; a self-closing one
+                    // reads nothing, so the next label is left to the outer loop.
+                    bool emptyLabel = reader.IsEmptyElement;
+                    while (!emptyLabel && reader.Read() && ("translate").Equals(reader.Name, StringComparison.OrdinalIgnoreCase))
                     {
                         counter++;
                         langElemNode = reader.GetAttribute("lang").ToUpper();

@@ -129,9 +129,9 @@ public class ManagerScript : MonoBehaviour {
 		foreach (MeshRenderer bs in buttonsSprites) {
 			bs.enabled = true;
 		}
-		// PolaroidCamera is destroyed after its single capture. A later Shoot in the same scene
-		// load has no camera to render with.
-		Destroy(PolaroidCamera);
+		// PolaroidCamera is switched off after the capture; Render still draws it on demand, so a
+		// later Shoot in the same scene load takes a new photo.
+		PolaroidCamera.enabled = false;
 
 		_polaroidFrame.animation.Play();
 		_lookPicture = true;
@@ -146,9 +146,12 @@ public class ManagerScript : MonoBehaviour {
 
 	void Finish() {
 		// GetLevelId is 1-based but the saved keys are 0-based, so id 5 is stored under "level4".
-		// The stored state is 1 plus the fish count: 0 fish saves 1 and 3 fish saves 4.
+		// The stored state is 1 plus the fish count: 0 fish saves 1 and 3 fish saves 4. A replay
+		// never lowers the best state.
 		Level = GetLevelId() - 1;
-		Globals.LevelsState["level" + Level.ToString()] = 1 + _fishCount;
+		if (Globals.LevelsState["level" + Level.ToString()] < 1 + _fishCount) {
+			Globals.LevelsState["level" + Level.ToString()] = 1 + _fishCount;
+		}
 		Debug.Log("current level id: " + Level + "   new state:  " + Globals.LevelsState["level" + Level.ToString()]);
 		// A state of 0 marks a locked level. The next level is raised to 1 only from 0, so
 		// finishing never lowers a state that is already higher.
@@ -156,8 +159,7 @@ public class ManagerScript : MonoBehaviour {
 			Globals.LevelsState["level" + (Level + 1).ToString()] = 1;
 			PlayerPrefs.SetInt("level" + (Level+1).ToString(), 1);
 		}
-		// The finished level's state is always written here, even when the new score is lower than
-		// the one already stored.
+		// The finished level's best state is written here.
 		PlayerPrefs.SetInt("level" + Level.ToString(), Globals.LevelsState["level" + Level.ToString()]);
 		StartCoroutine(Shoot());
 	}

@@ -42,9 +42,8 @@ public class NewButtonScript : MonoBehaviour
 
     void ButtonAction()
     {
-        // A non-empty Val is sent as the message argument; this branch uses Target without
-        // checking it for null.
-        if (Val != null && Val != string.Empty)
+        // A non-empty Val is sent to the Target as the message argument.
+        if (Val != null && Val != string.Empty && Target != null)
         {
             Target.SendMessage(Message, Val, SendMessageOptions.DontRequireReceiver);
         }

@@ -125,6 +125,7 @@ public class Platform3Script : MonoBehaviour {
         if (!baloonLeft && !baloonRight && !baloonCentral)
         {
             _currentState = state.L0R0C0;
+            rigidbody.isKinematic = false;
             rigidbody.useGravity = true;
             rigidbody.constraints = RigidbodyConstraints.None;
             // Applied once when the last balloon goes, unlike the per-step force of the

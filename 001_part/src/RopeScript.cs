@@ -91,7 +91,10 @@ public class RopeScript : MonoBehaviour
             Debug.Log("Cut rope: " + cutSegment.name);
             GameObject cuttedPlatform = transform.FindChild(cutSegment.name).gameObject;
             _cuted = true;            
-            baloon.SendMessage("Free");
+            if (baloon)
+            {
+                baloon.SendMessage("Free");
+            }
             
             // Freeing all three axes detaches the cut segment from whatever its joint holds.
             cuttedPlatform.GetComponent<ConfigurableJoint>().xMotion = ConfigurableJointMotion.Free;
