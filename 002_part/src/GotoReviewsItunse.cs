@@ -6,7 +6,7 @@ public class GotoReviewsItunse {
     private static extern void _GoToReviewsItunse();
     public static void GoToReviewsItunse()
     {
-        if(Application.platform != RuntimePlatform.OSXEditor)
+        if(Application.platform == RuntimePlatform.IPhonePlayer)
             _GoToReviewsItunse();
     }
 }

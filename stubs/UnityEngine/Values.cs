@@ -274,7 +274,7 @@ namespace UnityEngine
 
 	public enum SystemLanguage { Chinese, English, French, German, Italian, Japanese, Korean, Russian, Spanish }
 
-	public enum RuntimePlatform { OSXEditor, IPhonePlayer }
+	public enum RuntimePlatform { IPhonePlayer }
 
 	public enum KeyCode
 	{
