@@ -51,13 +51,13 @@ public class MenuState : MonoBehaviour
 	public bool DebugMode;
 	public bool FreeMode;
 
-	private MenuState.state _currentState;
+	private state _currentState;
 
 	private float _speed = 3.0f;
 	private float _timer;
 	private float _alphaTemp = 1.0f;
 	private float _introDelay = 1.0f;
-	private MenuState.device _currentDevice;
+	private device _currentDevice;
 	private float _scaleCoef = 1.0f;
 	private bool _playIntro;
 
@@ -145,11 +145,11 @@ public class MenuState : MonoBehaviour
 			// below, such as the levels grid and the windows page, is multiplied by this factor.
 			_scaleCoef = aspectRatio / 0.575f;
 
-			base.transform.localScale = new Vector3 (_scaleCoef, 1.0f, 1);
+			transform.localScale = new Vector3 (_scaleCoef, 1.0f, 1);
 
 		} else {
-			base.transform.localScale = new Vector3 (1, 1, 1); 
-			_currentDevice = MenuState.device.ipad;
+			transform.localScale = new Vector3 (1, 1, 1); 
+			_currentDevice = device.ipad;
 			_scaleCoef = 0.98f;
 			Debug.Log ("current device :   ipad2 Debug Mode");
 		}
@@ -172,7 +172,7 @@ public class MenuState : MonoBehaviour
 				GoToLevels3 ();
 				break;
 			}
-			_currentState = MenuState.state.levels;
+			_currentState = state.levels;
 
 		}
 
@@ -239,7 +239,7 @@ public class MenuState : MonoBehaviour
 
 		if (Input.GetKeyDown (KeyCode.M)) {
 			Debug.Log ("Scale coef:  " + _scaleCoef);
-			_currentState = MenuState.state.levels;
+			_currentState = state.levels;
 			LevelsGrid.transform.position = new Vector3 (-1.14f * _scaleCoef, 0, 0);
 
 			if (Globals.GetCollectedFishes (2) >= _bonusLevelFishNeed) {
@@ -249,7 +249,7 @@ public class MenuState : MonoBehaviour
 			}
 		}
 		if (Input.GetKeyDown (KeyCode.N)) {
-			_currentState = MenuState.state.levels;
+			_currentState = state.levels;
 			LevelsGrid.transform.position = new Vector3 (-2.28f * _scaleCoef, 0, 0);
 
 			if (Globals.GetCollectedFishes (3) >= _bonusLevelFishNeed) {
@@ -289,29 +289,29 @@ public class MenuState : MonoBehaviour
 		// toward the page's target. This gives an easing slide that slows as it nears the target
 		// and never jumps.
 		switch (_currentState) {
-		case MenuState.state.intro: 
+		case state.intro: 
 			// Leaves the intro state after _introDelay seconds. _alphaTemp is stepped only once,
 			// just before the switch.
 			if (_timer + _introDelay < Time.time) {
 				_alphaTemp = Mathf.Lerp (_alphaTemp, 0.0f, Time.deltaTime * 1);
-				_currentState = MenuState.state.menu;
+				_currentState = state.menu;
 			}
 			break;
-		case MenuState.state.menu:
-			base.transform.localPosition = Vector3.Lerp (base.transform.localPosition, new Vector3 (0f, 0f, base.transform.localPosition.z), Time.deltaTime * _speed);
+		case state.menu:
+			transform.localPosition = Vector3.Lerp (transform.localPosition, new Vector3 (0f, 0f, transform.localPosition.z), Time.deltaTime * _speed);
 			break;
-		case MenuState.state.levels:
+		case state.levels:
 			// The levels page sits below the main page, 710 units down. It does not use the
 			// horizontal scale.
-			base.transform.localPosition = Vector3.Lerp (base.transform.localPosition, new Vector3 (0f, -710f, base.transform.localPosition.z), Time.deltaTime * _speed);
+			transform.localPosition = Vector3.Lerp (transform.localPosition, new Vector3 (0f, -710f, transform.localPosition.z), Time.deltaTime * _speed);
 			break;
-		case MenuState.state.windows:
+		case state.windows:
 			// The windows and options pages share one spot to the left, scaled with _scaleCoef so
 			// it stays aligned on wider screens.
-			base.transform.localPosition = Vector3.Lerp (base.transform.localPosition, new Vector3 (-410f * _scaleCoef, 0f, base.transform.localPosition.z), Time.deltaTime * _speed);
+			transform.localPosition = Vector3.Lerp (transform.localPosition, new Vector3 (-410f * _scaleCoef, 0f, transform.localPosition.z), Time.deltaTime * _speed);
 			break;
-		case MenuState.state.options:
-			base.transform.localPosition = Vector3.Lerp (base.transform.localPosition, new Vector3 (-410f * _scaleCoef, 0f, base.transform.localPosition.z), Time.deltaTime * _speed);
+		case state.options:
+			transform.localPosition = Vector3.Lerp (transform.localPosition, new Vector3 (-410f * _scaleCoef, 0f, transform.localPosition.z), Time.deltaTime * _speed);
 			break;
 		}
 	}
@@ -660,7 +660,7 @@ public class MenuState : MonoBehaviour
 
 	private void BackToMM ()
 	{
-		_currentState = MenuState.state.menu;
+		_currentState = state.menu;
 	
 		if (_sfxManager != null) {
 			_sfxManager.PlayShot ("Button");
@@ -673,7 +673,7 @@ public class MenuState : MonoBehaviour
 	/// </summary>
 	private void Credits ()
 	{
-		_currentState = MenuState.state.windows;
+		_currentState = state.windows;
 
 		if (_sfxManager != null) {
 			_sfxManager.PlayShot ("Button");
@@ -694,7 +694,7 @@ public class MenuState : MonoBehaviour
 			_sfxManager.PlayShot ("Button");
 		}
 
-		_currentState = MenuState.state.options;
+		_currentState = state.options;
 		foreach (GameObject go in CreditsObjects) {
 			go.SetActive (false);
 		}
@@ -710,7 +710,7 @@ public class MenuState : MonoBehaviour
 	/// </summary>
 	private void GoToWindows ()
 	{
-		_currentState = MenuState.state.windows;
+		_currentState = state.windows;
 		OpenWindows ();
 
 		LabelEpisode1.SetActive (true);
@@ -737,7 +737,7 @@ public class MenuState : MonoBehaviour
 			_sfxManager.PlayShot ("Button");
 
 		}
-		_currentState = MenuState.state.levels;
+		_currentState = state.levels;
 		LevelsGrid.transform.position = new Vector3 (0, 0, 0);
 
 		Debug.Log ("Function GoToLevels1");
@@ -769,7 +769,7 @@ public class MenuState : MonoBehaviour
 				return;
 			}
 		}
-		_currentState = MenuState.state.levels;
+		_currentState = state.levels;
 		// Each episode page is 1.14 units wide, scaled like the rest of the menu. For example,
 		// with scale 1.304 this is about -1.487.
 		LevelsGrid.transform.position = new Vector3 (-1.14f * _scaleCoef, 0, 0); 
@@ -801,7 +801,7 @@ public class MenuState : MonoBehaviour
 				return;
 			}
 		}
-		_currentState = MenuState.state.levels;
+		_currentState = state.levels;
 		LevelsGrid.transform.position = new Vector3 (-2.28f * _scaleCoef, 0, 0);
 
 		if (Globals.GetCollectedFishes (3) >= _bonusLevelFishNeed) {

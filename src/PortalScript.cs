@@ -12,8 +12,8 @@ public class PortalScript : MonoBehaviour
     }
 
     public GameObject TeleportEffect;
-    public PortalScript.GateSide PointA;
-    public PortalScript.GateSide PointB;
+    public GateSide PointA;
+    public GateSide PointB;
     public bool StopAfterTeleport;
 
     private Transform _pivot1;
@@ -106,7 +106,7 @@ public class PortalScript : MonoBehaviour
     /// <summary>
     /// Sets a fresh velocity of the given power along the exit side, replacing any previous motion.
     /// </summary>
-    private void ExitInertion(Rigidbody body, float power, PortalScript.GateSide side)
+    private void ExitInertion(Rigidbody body, float power, GateSide side)
     {
         switch(side)
         {
@@ -129,7 +129,7 @@ public class PortalScript : MonoBehaviour
     /// Places a pivot PivotOffset units from its gate along the chosen side, e.g. Left with offset
     /// 50 gives local position (-50, 0, 0).
     /// </summary>
-    private void SetPivotPosition(Transform pivot, PortalScript.GateSide side, float offset)
+    private void SetPivotPosition(Transform pivot, GateSide side, float offset)
     {
         switch(side)
         {
