@@ -7,7 +7,7 @@ public class BackgroundScaleScript : MonoBehaviour {
 
 		// Stretches only the width, in proportion to how far the screen aspect differs from
 		// 0.5619695, e.g. a 0.75 aspect scales x by about 1.33.
-		float scale = ((float)Screen.width / (float)Screen.height) / 0.5619695f;
+		float scale = ((float)Screen.width / Screen.height) / 0.5619695f;
 
 		tk2dSprite _sprite = gameObject.GetComponent<tk2dSprite>();
 		

@@ -76,7 +76,7 @@ public class BallScript : MonoBehaviour {
 				}
 
 				// The ball is destroyed; the cat's animation callback reloads the level.
-				Destroy( transform.gameObject);
+				Destroy( gameObject );
 
 				break;
 			case "Portal":

@@ -449,15 +449,15 @@ public class BaloonScript : MonoBehaviour {
 				}
 				Free();
 
-				foreach( GameObject obg in GameObject.FindGameObjectsWithTag("Baloon") )
+				foreach( GameObject baloon in GameObject.FindGameObjectsWithTag("Baloon") )
 				{
-					if( obg != gameObject )
+					if( baloon != gameObject )
 					{
-						float _distance = Vector3.Magnitude( obg.transform.position - transform.position );
+						float _distance = Vector3.Magnitude( baloon.transform.position - transform.position );
 
 						if( _distance < _damageRadius )
 						{
-							obg.GetComponent<BaloonScript>().Cut( obg.gameObject );
+							baloon.GetComponent<BaloonScript>().Cut( baloon );
 						}
 					}
 				}

@@ -21,7 +21,7 @@ public class BlackCatScript : MonoBehaviour {
 	/// <summary>
 	/// When the catch animation ends, the current level reloads.
 	/// </summary>
-	void AnimationCompleteDelegate (tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clipId) 
+	void AnimationCompleteDelegate (tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip) 
 	{
 		Application.LoadLevel( Application.loadedLevel );
 	}
@@ -76,7 +76,7 @@ public class BlackCatScript : MonoBehaviour {
 		}
 		else 
 		{
-			if( _sprite.FlipX.Equals( true ) )
+			if( _sprite.FlipX )
 			{
 				if( Time.time < _timer + _pathTime )
 				{

@@ -30,7 +30,7 @@ public class LangXmlConfig
         {
             MemoryStream memStream = new MemoryStream();
             // Position stays at 0, so the parser later reads from the start.
-            memStream.SetLength((Int32)fileStream.Length);
+            memStream.SetLength(fileStream.Length);
             fileStream.Read(memStream.GetBuffer(), 0, (Int32)fileStream.Length);
             _stream = memStream;
         }
@@ -69,11 +69,10 @@ public class LangXmlConfig
             string translatedTextAttribute = null;
             Language translatedLangAttribute;
 
-            int counter = 0;
 
             while (reader.Read())
             {
-                if (reader.NodeType == XmlNodeType.Element && ("label").Equals(reader.Name, StringComparison.OrdinalIgnoreCase))
+                if (reader.NodeType == XmlNodeType.Element && "label".Equals(reader.Name, StringComparison.OrdinalIgnoreCase))
                 {
                     // Label names are stored lowercase; getLabel lowercases too, so lookups ignore
                     // case.
@@ -83,9 +82,8 @@ public class LangXmlConfig
                     // A label without translations is stored with an empty table; a self-closing one
                     // reads nothing, so the next label is left to the outer loop.
                     bool emptyLabel = reader.IsEmptyElement;
-                    while (!emptyLabel && reader.Read() && ("translate").Equals(reader.Name, StringComparison.OrdinalIgnoreCase))
+                    while (!emptyLabel && reader.Read() && "translate".Equals(reader.Name, StringComparison.OrdinalIgnoreCase))
                     {
-                        counter++;
                         langElemNode = reader.GetAttribute("lang").ToUpper();
                         try
                         {
@@ -124,7 +122,7 @@ public class LangXmlConfig
             Debug.LogError(e);
         }
         if (langHashtable.Count == 0) {
-            Debug.LogError(String.Format("Языковой файл не содержит меток!"));
+            Debug.LogError("Языковой файл не содержит меток!");
         }
     }
 

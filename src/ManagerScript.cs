@@ -50,14 +50,14 @@ public class ManagerScript : MonoBehaviour {
 
 		// The frame rate cap is applied on every level start.
 		Application.targetFrameRate = 60;
-		tk2dSprite t1 = GameObject.FindGameObjectWithTag("Background").GetComponentInChildren<tk2dSprite>();
+		tk2dSprite background = GameObject.FindGameObjectWithTag("Background").GetComponentInChildren<tk2dSprite>();
 		// Ids 1 to 20, and 0 for an unknown scene, keep the scene's own background sprite.
 		if (GetLevelId() > 20 && GetLevelId() < 41) {
-			t1.SetSprite("brickspainted");
+			background.SetSprite("brickspainted");
 		} else if (GetLevelId() > 40 && GetLevelId() < 61) {
-			t1.SetSprite("cardboard");
+			background.SetSprite("cardboard");
 		} else if (GetLevelId() > 60) {
-			t1.SetSprite(("7201280back").ToString());
+			background.SetSprite("7201280back");
 		}
 
 		if (PlayerPrefs.HasKey("LevelSound")) {
@@ -554,8 +554,7 @@ public class ManagerScript : MonoBehaviour {
 		sfx.volume = Globals.SfxVolume / Globals.SfxCoef;
 		
 		if (PlayerPrefs.HasKey("LevelSound")) {
-			int lsout = PlayerPrefs.GetInt("LevelSound");
-			if (lsout == 1) {
+			if (PlayerPrefs.GetInt("LevelSound") == 1) {
 				Globals.LevelSound = true;
 				bsprite.spriteId = bsprite.GetSpriteIdByName("but-sound");
 			} else {

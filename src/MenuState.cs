@@ -91,7 +91,7 @@ public class MenuState : MonoBehaviour
 	{
 
 		Debug.Log ("Aspect ratio: " + Math.Round (Camera.main.aspect, 2));
-		float aspectRatio = (float)(Math.Round (Camera.main.aspect, 2));
+		float aspectRatio = (float)Math.Round (Camera.main.aspect, 2);
 
 		Globals.FreeMode = FreeMode;
 
@@ -137,9 +137,6 @@ public class MenuState : MonoBehaviour
 		Debug.Log ("width: " + Camera.main.pixelWidth + "  height: " + Camera.main.pixelHeight);
 
 		if (!DebugMode) {
-			int width = (int)Camera.main.pixelWidth; 
-			int height = (int)Camera.main.pixelHeight;
-
 			// Stretches the menu horizontally relative to an aspect of 0.575. For example, aspect
 			// 0.56 gives about 0.974, and aspect 0.75 gives about 1.304. Every horizontal offset
 			// below, such as the levels grid and the windows page, is multiplied by this factor.
@@ -293,7 +290,7 @@ public class MenuState : MonoBehaviour
 			// Leaves the intro state after _introDelay seconds. _alphaTemp is stepped only once,
 			// just before the switch.
 			if (_timer + _introDelay < Time.time) {
-				_alphaTemp = Mathf.Lerp (_alphaTemp, 0.0f, Time.deltaTime * 1);
+				_alphaTemp = Mathf.Lerp (_alphaTemp, 0.0f, Time.deltaTime);
 				_currentState = state.menu;
 			}
 			break;

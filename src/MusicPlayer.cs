@@ -35,7 +35,7 @@ public class MusicPlayer : MonoBehaviour
                     break;
 
             }
-            _audioSource.audio.Play();
+            _audioSource.Play();
         }
 	
     }

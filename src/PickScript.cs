@@ -67,7 +67,7 @@ public class PickScript : MonoBehaviour {
                     if(hit.collider.gameObject.transform.parent != null)
                     {
                         //send message to parent
-                         (hit.collider.gameObject.transform.parent).gameObject.SendMessage ("Cut", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
+                         hit.collider.gameObject.transform.parent.gameObject.SendMessage ("Cut", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
                         //send message to object also 
                         hit.collider.gameObject.SendMessage("Cut", hit.collider.gameObject, SendMessageOptions.DontRequireReceiver);
                     }

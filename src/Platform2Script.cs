@@ -118,7 +118,7 @@ public class Platform2Script : MonoBehaviour
 
             // Example: left 1, right 2 gives ratio 0.5 and angle (2-1)*90*0.5 = 45 degrees.
             float angle = (rightUpForce - leftUpForce) * 90f * ratio;
-            Debug.Log("angle: " + "" + angle);
+            Debug.Log("angle: " + angle);
             _endRot = Quaternion.Euler(new Vector3(0, 0, angle));
         }
         if (!baloonLeft && baloonRight)
@@ -230,9 +230,6 @@ public class Platform2Script : MonoBehaviour
     //(for Fixed update)
     void MoveAndRotate()
     {
-        Vector3 oldpos = rigidbody.position;
-        Quaternion oldrot = rigidbody.rotation;
-
         //rotate only!
         rigidbody.rotation = Quaternion.Slerp(transform.rotation, _endRot, rotationSpeed * Time.deltaTime);
 

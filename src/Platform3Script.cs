@@ -85,7 +85,7 @@ public class Platform3Script : MonoBehaviour {
                 ratio = leftUpForce / rightUpForce;
             }
             float angle = (rightUpForce - leftUpForce) * 90f * ratio;
-            Debug.Log("angle: " + "" + angle);
+            Debug.Log("angle: " + angle);
             _endRot = Quaternion.Euler(new Vector3(0, 0, angle));
         }
         // These checks are exclusive, so exactly one state is set per call.
@@ -189,7 +189,7 @@ public class Platform3Script : MonoBehaviour {
             upForceCentral = baloonCentral.GetComponent<BaloonScript>().UpForce;
         }
 
-        Debug.Log("TotalUpForce: " + "" + (upForceLeft + upForceRight + upForceCentral));
+        Debug.Log("TotalUpForce: " + (upForceLeft + upForceRight + upForceCentral));
 
         return upForceLeft + upForceRight + upForceCentral;
 
@@ -202,7 +202,7 @@ public class Platform3Script : MonoBehaviour {
         yield return new WaitForSeconds(delay);
         // Read one second in so balloons have set their UpForce before deltas are measured.
         _startingUpForce = TotalUpForce();
-        Debug.Log(gameObject.name + " upforce:  " + "" + _startingUpForce);
+        Debug.Log(gameObject.name + " upforce:  " + _startingUpForce);
     }
 	//(for Fixed update)
 	void MoveAndRotate()

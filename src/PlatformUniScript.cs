@@ -115,17 +115,17 @@ public class PlatformUniScript : MonoBehaviour
                 }
             }
         }
-        bool ff = false;
+        bool anyBaloon = false;
         // _haveBaloons goes false the step after the last balloon is cleared, which starts the
         // fall.
         foreach (GameObject baloon in Baloons) 
         {
             if(baloon!=null)
             {
-                ff = true;
+                anyBaloon = true;
             } 
         }
-        if(!ff) 
+        if(!anyBaloon) 
         {
             _haveBaloons=false;
         }
@@ -178,7 +178,7 @@ public class PlatformUniScript : MonoBehaviour
             }
 			// Example: left 0, right 0.5, MaxAngle 90 gives angle 45 degrees.
 			float angle = (rightUpForce - leftUpForce) * MaxAngle * ratio;
-            Debug.Log("angle: " + "" + angle);
+            Debug.Log("angle: " + angle);
 			_endRot = Quaternion.Euler(new Vector3(0,0,angle));
 		}
         else

@@ -69,14 +69,14 @@ public class PortalScript : MonoBehaviour
         // pivot one.
         if (Vector3.Distance(obj.transform.position, _pivot1.position) < Vector3.Distance(obj.transform.position, _pivot2.position))
         {
-            obj.transform.position = _pivot2.transform.position;
-            Effect(TeleportEffect, _pivot2.transform.position);
+            obj.transform.position = _pivot2.position;
+            Effect(TeleportEffect, _pivot2.position);
             ExitInertion(obj.rigidbody, velocity * ExitAcceleration, PointB);
         }
         else
         {
-            obj.transform.position = _pivot1.transform.position;
-            Effect(TeleportEffect, _pivot1.transform.position);
+            obj.transform.position = _pivot1.position;
+            Effect(TeleportEffect, _pivot1.position);
             ExitInertion(obj.rigidbody, velocity * ExitAcceleration, PointA);
         }
 

@@ -89,7 +89,7 @@ public class RopeScript : MonoBehaviour
         if (!_cuted && canCut)
         {
             Debug.Log("Cut rope: " + cutSegment.name);
-            GameObject cuttedPlatform = transform.FindChild(cutSegment.name).gameObject;
+            GameObject cutPart = transform.FindChild(cutSegment.name).gameObject;
             _cuted = true;            
             if (baloon)
             {
@@ -97,9 +97,9 @@ public class RopeScript : MonoBehaviour
             }
             
             // Freeing all three axes detaches the cut segment from whatever its joint holds.
-            cuttedPlatform.GetComponent<ConfigurableJoint>().xMotion = ConfigurableJointMotion.Free;
-            cuttedPlatform.GetComponent<ConfigurableJoint>().yMotion = ConfigurableJointMotion.Free;
-            cuttedPlatform.GetComponent<ConfigurableJoint>().zMotion = ConfigurableJointMotion.Free;
+            cutPart.GetComponent<ConfigurableJoint>().xMotion = ConfigurableJointMotion.Free;
+            cutPart.GetComponent<ConfigurableJoint>().yMotion = ConfigurableJointMotion.Free;
+            cutPart.GetComponent<ConfigurableJoint>().zMotion = ConfigurableJointMotion.Free;
             
             parts1.Clear();
             parts2.Clear();
@@ -111,7 +111,7 @@ public class RopeScript : MonoBehaviour
             {
                 if (first)
                 {
-                    if (this.gameObject.transform.GetChild(i).gameObject == cuttedPlatform)
+                    if (this.gameObject.transform.GetChild(i).gameObject == cutPart)
                     {
                         first = false;
                         parts2.Add(this.gameObject.transform.GetChild(i).gameObject);                        

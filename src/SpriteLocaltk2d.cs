@@ -12,7 +12,6 @@ public class SpriteLocaltk2d : MonoBehaviour {
 	void Start () 
     {
 	    _sprite = gameObject.GetComponent<tk2dSprite>();
-        tk2dSpriteDefinition def = _sprite.GetCurrentSpriteDef();
         // Only the part before the first underscore is kept, so base names themselves must not
         // contain underscores.
         _name = _sprite.GetCurrentSpriteDef().name.Split('_')[0];
