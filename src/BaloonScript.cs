@@ -125,7 +125,7 @@ public class BaloonScript : MonoBehaviour {
 
 			case type.steel:
 				_sprite.spriteId = _sprite.GetSpriteIdByName("steel_balloon");
-				_sprite.color = new Color(1,1,1,1);
+				_sprite.color = Color.white;
 
 				_canBlow = false;
 				_upForce = 1;
@@ -295,7 +295,7 @@ public class BaloonScript : MonoBehaviour {
 
 				int rand = Random.Range(1, 7);
 				
-				_sprite.scale = new Vector3(1,1, 1);
+				_sprite.scale = Vector3.one;
 
 				switch( rand )
 				{

@@ -56,13 +56,13 @@ public class SpearScript : MonoBehaviour
             transform.parent.gameObject.SendMessage("Ready", rigidbody.position.x, SendMessageOptions.DontRequireReceiver);
             rigidbody.velocity = Vector3.zero;
             rigidbody.angularVelocity = Vector3.zero;
-            rigidbody.rotation = new Quaternion(0, 0, 0, 1);
+            rigidbody.rotation = Quaternion.identity;
             Destroy(rigidbody);
             transform.parent = other.transform;
             _hit = true;
         }
 
-        transform.rotation = new Quaternion(0, 0, 0, 1);
+        transform.rotation = Quaternion.identity;
         _gravity = false;
         Debug.Log("Stop spear");
     }
