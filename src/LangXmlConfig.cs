@@ -15,10 +15,7 @@ public class LangXmlConfig
         EN, FR, RU
     }
 
-    /// <summary>
-    /// Zero is the first enum member, EN.
-    /// </summary>
-    public static Language currentLanguage = 0;
+    public static Language currentLanguage = Language.EN;
 
     private MemoryStream _stream;
     private Hashtable langHashtable = new Hashtable();

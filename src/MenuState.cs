@@ -1066,14 +1066,14 @@ public class MenuState : MonoBehaviour
 
 				// Every key up to 64 is created in Start, so this lookup is expected to succeed.
 				// If it fails, Debug.Break pauses the editor.
-				if (Globals.LevelsState.ContainsKey ("level" + (i + (p) * Globals.MaxEpisodeLevels))) {
+				if (Globals.LevelsState.ContainsKey ("level" + (i + p * Globals.MaxEpisodeLevels))) {
 
 					UISlicedSprite button = Pages [p].transform.Find ("ButtonLevel" + currentLvlButton).GetComponentInChildren<UISlicedSprite> ();
 					UISprite bonus1 = Pages [p].transform.Find ("ButtonLevel" + currentLvlButton).Find ("SpriteBonus1").GetComponent<UISprite> ();
 					UISprite bonus2 = Pages [p].transform.Find ("ButtonLevel" + currentLvlButton).Find ("SpriteBonus2").GetComponent<UISprite> ();
 					UISprite bonus3 = Pages [p].transform.Find ("ButtonLevel" + currentLvlButton).Find ("SpriteBonus3").GetComponent<UISprite> ();
 
-					switch (Globals.LevelsState ["level" + (i + (p) * Globals.MaxEpisodeLevels)]) {
+					switch (Globals.LevelsState ["level" + (i + p * Globals.MaxEpisodeLevels)]) {
 					case 0:
 						button.spriteName = "LockedLevel";
 						button.transform.localScale = new Vector3 (92, 80, 1);
